@@ -113,7 +113,9 @@ public class LeechPupsTests
         page.cool_down.Value = 1;
         (Player holder, Player pup) = Held(5, 0);
         Assert.False(Fed(holder, pup));
-        Thread.Sleep(1100);
+        Thread.Sleep(500);
+        Assert.False(Fed(holder, pup));
+        Thread.Sleep(600);
         pup.Consious = false;
         Assert.False(Fed(holder, pup));
         pup.Consious = true;
