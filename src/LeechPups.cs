@@ -146,7 +146,7 @@ namespace LeechPups
 
     public class TimeSinceFeed
     {
-        private float time;
+        private int time;
         public TimeSinceFeed()
         {
             this.time = Environment.TickCount;
@@ -155,7 +155,7 @@ namespace LeechPups
         {
             this.time = Environment.TickCount;
         }
-        public float get_time()
+        public int get_time()
         {
             return this.time;
         }
